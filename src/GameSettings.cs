@@ -434,6 +434,7 @@ public static class GameSettings
         int iterator = 0;
         // The file is read in order: lines 0 to 14 are fixed settings in the order ApplySettings
         // writes them, every later line is one key binding. An empty line ends reading early.
+        // Lines past the last binding are only counted, so the count check below rejects them.
         while ((toRead = sr.ReadLine()) != null)
         {
             if (toRead == string.Empty)
@@ -454,7 +455,7 @@ public static class GameSettings
 
                 stringSettings[iterator] = toRead.Substring(equal + 1, toRead.Length - equal - 1);
             }
-            else
+            else if (iterator < stringSettings.Length)
             {
                 stringSettings[iterator] = toRead;
             }

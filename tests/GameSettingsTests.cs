@@ -217,6 +217,7 @@ public class GameSettingsTests : EngineTest
     [InlineData("Key 'Jump'=Return", "Key 'Jump' Return")]
     [InlineData("=Return", "=Enter")]
     [InlineData("Key 'Previous Weapon'=Mouse Wheel Up\n", "")]
+    [InlineData("Mouse Wheel Up\n", "Mouse Wheel Up\nKey 'Crouch'=C\n")]
     public void LoadSettings_CorruptedFile_GivesAllDefaults(string line, string corrupted)
     {
         LoadFile(ValidFile.Replace(line, corrupted));
