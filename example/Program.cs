@@ -9,7 +9,8 @@ public static class Program
 {
     public static void Main(string[] args)
     {
-        Application.dataPath = Path.GetFullPath(args.Length > 0 ? args[0] : ".");
+        // Unity's data folder always exists.
+        Application.dataPath = Directory.CreateDirectory(args.Length > 0 ? args[0] : ".").FullName;
         GameSettings.LoadSettings();
 
         GameSettings.GameplayFeatures gameplay = GameSettings.LoadGameplayFeatures();
