@@ -449,6 +449,7 @@ public static class GameSettings
                 if (equal == -1)
                 {
                     UnityEngine.Debug.LogError("Settings file is corrupted. Loading default settings...");
+                    sr.Close();
                     LoadDefaultSettings();
                     return;
                 }
