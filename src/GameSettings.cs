@@ -507,18 +507,18 @@ public static class GameSettings
         // Each numeric setting starts from an out-of-range value and is only taken when it parses
         // inside its range; otherwise the default set by LoadDefaultSettings stays. TryParse
         // writes 0 on failure, so the ranges are what keep that 0 out where 0 is not allowed.
-        float tmpGamma = -1;
-        float.TryParse(stringSettings[0], out tmpGamma);
-        if (tmpGamma >= 0.5f && tmpGamma <= 2f)
-            gamma = tmpGamma;
+        float tmpFloat = -1;
+        float.TryParse(stringSettings[0], out tmpFloat);
+        if (tmpFloat >= 0.5f && tmpFloat <= 2f)
+            gamma = tmpFloat;
 
 
         
-        int tmpDifficulty = -1;
-        int.TryParse(stringSettings[1], out tmpDifficulty);
+        int tmpInt = -1;
+        int.TryParse(stringSettings[1], out tmpInt);
         // Difficulty is accepted only in 0 to 4.
-        if (tmpDifficulty > -1 && tmpDifficulty < 5)
-            SavedGameplayFeatures.difficulty = tmpDifficulty;
+        if (tmpInt > -1 && tmpInt < 5)
+            SavedGameplayFeatures.difficulty = tmpInt;
 
         // These bool parses write straight into the fields, so text that is not "true" or "false"
         // turns the setting off rather than keeping the default.
@@ -542,41 +542,41 @@ public static class GameSettings
             }
         }
 
-        tmpDifficulty = -1;
-        int.TryParse(stringSettings[7], out tmpDifficulty);
+        tmpInt = -1;
+        int.TryParse(stringSettings[7], out tmpInt);
         // Quality level must index one of the project's named quality levels.
-        if (QualitySettings.names.Length > tmpDifficulty && tmpDifficulty > -1)
-            SavedGraphics.globalQuality = tmpDifficulty;
+        if (QualitySettings.names.Length > tmpInt && tmpInt > -1)
+            SavedGraphics.globalQuality = tmpInt;
 
-        tmpDifficulty = -1;
-        int.TryParse(stringSettings[8], out tmpDifficulty);
-        if ( tmpDifficulty > -1 && tmpDifficulty < 5)
-            SavedGraphics.textureLimit = tmpDifficulty;
+        tmpInt = -1;
+        int.TryParse(stringSettings[8], out tmpInt);
+        if ( tmpInt > -1 && tmpInt < 5)
+            SavedGraphics.textureLimit = tmpInt;
 
         bool.TryParse(stringSettings[9], out SavedGraphics.useVSync);
 
-        tmpDifficulty = -1;
-        int.TryParse(stringSettings[10], out tmpDifficulty);
+        tmpInt = -1;
+        int.TryParse(stringSettings[10], out tmpInt);
         // Only the antialiasing sample counts 0, 2, 4 and 8 are accepted.
-        if (tmpDifficulty == 0 || tmpDifficulty == 2 || tmpDifficulty == 4 || tmpDifficulty == 8)
-            SavedGraphics.antiAliasing = tmpDifficulty;
+        if (tmpInt == 0 || tmpInt == 2 || tmpInt == 4 || tmpInt == 8)
+            SavedGraphics.antiAliasing = tmpInt;
 
-        tmpDifficulty = -1;
-        int.TryParse(stringSettings[11], out tmpDifficulty);
+        tmpInt = -1;
+        int.TryParse(stringSettings[11], out tmpInt);
         // 0, 1 and 2 map to Disable, Enable and ForceEnable in ChangeGraphicSettings.
-        if ( tmpDifficulty > -1 && tmpDifficulty < 3)
-            SavedGraphics.anisotropicFiltering = tmpDifficulty;
+        if ( tmpInt > -1 && tmpInt < 3)
+            SavedGraphics.anisotropicFiltering = tmpInt;
 
-        tmpDifficulty = -1;
-        int.TryParse(stringSettings[12], out tmpDifficulty);
-        if (tmpDifficulty > -1 && tmpDifficulty < 10)
-            SavedGraphics.anisotropicLevel = tmpDifficulty;
+        tmpInt = -1;
+        int.TryParse(stringSettings[12], out tmpInt);
+        if (tmpInt > -1 && tmpInt < 10)
+            SavedGraphics.anisotropicLevel = tmpInt;
 
-        tmpGamma = -1;
-        float.TryParse(stringSettings[13], out tmpGamma);
+        tmpFloat = -1;
+        float.TryParse(stringSettings[13], out tmpFloat);
         // Mouse sensitivity is accepted only from 1 to 9.
-        if (tmpGamma >= 1 && tmpGamma <= 9)
-            SavedControls.mouseSensitivity = tmpGamma;
+        if (tmpFloat >= 1 && tmpFloat <= 9)
+            SavedControls.mouseSensitivity = tmpFloat;
 
         bool.TryParse(stringSettings[14], out SavedControls.inverseMouseY);
 
