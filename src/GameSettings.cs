@@ -738,15 +738,15 @@ public static class GameSettings
         {
             keyCode = k;
             mouseWheelDirection = false;
-            string tmp = k.ToString();
+            string keyName = k.ToString();
 
             // KeyCode names shorter than six characters, such as "W", keep the default type, which
             // is Keyboard.
-            if (tmp.Length < 6)
+            if (keyName.Length < 6)
                 return;
 
             // KeyCode names beginning with "Mouse", such as Mouse0, are treated as mouse buttons.
-            if (tmp.Substring(0, 5) == "Mouse")
+            if (keyName.Substring(0, 5) == "Mouse")
             {
                 type = KeyType.MouseButton;
             }
@@ -761,7 +761,7 @@ public static class GameSettings
             type = KeyType.MouseWheel;
             // Any positive value means wheel up; zero or negative means wheel down.
             mouseWheelDirection = (wheel > 0);
-            keyCode = 0;
+            keyCode = KeyCode.None;
         }
 
         // Getters/Setters
@@ -798,8 +798,7 @@ public static class GameSettings
                 }
 
                 // Names that match no KeyCode throw ArgumentException, which is turned into null.
-                KeyCode tmp = (KeyCode)Enum.Parse(typeof(KeyCode), k);
-                return new Key(tmp);
+                return new Key((KeyCode)Enum.Parse(typeof(KeyCode), k));
             }
             catch (ArgumentException)
             {
