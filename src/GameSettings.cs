@@ -1059,9 +1059,9 @@ public static class GameSettings
         }
 
         /// <summary>
-        /// <para>Sets value of the control "n" to the given Key.</para>
+        /// <para>Sets value of the control "name" to the given Key.</para>
         /// </summary>
-        internal void BindKey(string n, Key k)
+        internal void BindKey(string name, Key key)
         {
             if (Keys == null || Keys.Count == 0)
             {
@@ -1074,7 +1074,7 @@ public static class GameSettings
                 return;
             }
 
-            Keys[n] = k;
+            Keys[name] = key;
         }
         #endregion
     }
