@@ -618,7 +618,7 @@ public static class GameSettings
     #endregion
     #endregion
 
-    #region Features from GameSettings
+    #region Features
 
     public static float gamma;
     public static bool paused = false;
@@ -716,7 +716,7 @@ public static class GameSettings
     }
     #endregion
 
-    #region Keys from GameSettings
+    #region Keys
     /// <summary>
     /// A binding is a keyboard key, a mouse button, or one direction of the mouse wheel.
     /// </summary>
